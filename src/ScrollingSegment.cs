@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class ScrollingSegment : MonoBehaviour {
+
+	public List<GameObject> fixedSpawnPoints = new List<GameObject>();
+}
