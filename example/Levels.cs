@@ -333,6 +333,21 @@ public static class Levels
 		camera.AddComponent<Camera>();
 		camera.AddComponent<FollowCamera>();
 
+		// Music and sound start before the GameController, which applies the saved volumes to them.
+		GameObject music = Make("Music");
+		MusicController musicController = music.AddComponent<MusicController>();
+		musicController.menuMusic = Sound(music, "Menu Music");
+		musicController.gameMusic = Sound(music, "Game Music");
+		musicController.bossMusic = Sound(music, "Boss Music");
+
+		GameObject sounds = Make("Sound Effects");
+		SFXController sfx = sounds.AddComponent<SFXController>();
+		foreach (FieldInfo field in typeof(SFXController).GetFields())
+		{
+			if (field.FieldType == typeof(GameObject))
+				field.SetValue(sfx, Sound(sounds, field.Name));
+		}
+
 		GameObject game = Make("Game Controller");
 		GameController gameController = game.AddComponent<GameController>();
 		gameController.playerPrefab = Player();
@@ -383,20 +398,6 @@ public static class Levels
 		environment.cloudPrefab = Host.Prefab(cloud);
 		environment.scrollSpeed = 40f;
 		environment.seaScrollSpeed = 20f;
-
-		GameObject music = Make("Music");
-		MusicController musicController = music.AddComponent<MusicController>();
-		musicController.menuMusic = Sound(music, "Menu Music");
-		musicController.gameMusic = Sound(music, "Game Music");
-		musicController.bossMusic = Sound(music, "Boss Music");
-
-		GameObject sounds = Make("Sound Effects");
-		SFXController sfx = sounds.AddComponent<SFXController>();
-		foreach (FieldInfo field in typeof(SFXController).GetFields())
-		{
-			if (field.FieldType == typeof(GameObject))
-				field.SetValue(sfx, Sound(sounds, field.Name));
-		}
 
 		GameObject enemyPool = Make("Enemy Projectile Pool", null, new Vector3(0f, 600f, -300f), "EnemyProjectilePool1");
 		EnemyProjectilePool enemyProjectiles = enemyPool.AddComponent<EnemyProjectilePool>();
