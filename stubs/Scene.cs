@@ -28,7 +28,9 @@ namespace UnityEngine
 		// As Unity's serialization does, a new script's serialized lists, arrays and strings start empty, not null.
 		internal static Component WithDefaults(Component component)
 		{
-			for (Type type = component.GetType(); type != typeof(MonoBehaviour) && component is MonoBehaviour; type = type.BaseType)
+			if (!(component is MonoBehaviour))
+				return component;
+			for (Type type = component.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
 			{
 				foreach (FieldInfo field in type.GetFields(Members))
 				{
