@@ -65,11 +65,7 @@ namespace UnityEngine
 			}
 		}
 
-		public Material material
-		{
-			get { return materials.Length > 0 ? materials[0] : null; }
-			set { materials = new Material[] { value }; }
-		}
+		public Material material { get { return materials.Length > 0 ? materials[0] : null; } }
 	}
 
 	public class MeshRenderer : Renderer

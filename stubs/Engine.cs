@@ -9,16 +9,11 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None,
-		Escape,
-		Space,
-		Return
+		Escape
 	}
 
 	public enum ScaleMode
 	{
-		StretchToFill,
-		ScaleAndCrop,
 		ScaleToFit
 	}
 
@@ -66,8 +61,6 @@ namespace UnityEngine
 		}
 
 		public static void Label(Rect position, string text) { drawn.Add(text); }
-
-		public static void Box(Rect position, string text) { drawn.Add(text); }
 
 		public static bool Button(Rect position, string text)
 		{

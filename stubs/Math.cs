@@ -13,8 +13,6 @@ namespace UnityEngine
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-
-		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
 	}
 
 	public struct Vector3
@@ -30,18 +28,16 @@ namespace UnityEngine
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-		public Vector3 normalized { get { return Normalize(this); } }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 		public override bool Equals(object other) { return other is Vector3 && this == (Vector3)other; }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
+		public override int GetHashCode() { return HashCode.Combine(x, y, z); }
 
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
@@ -110,7 +106,9 @@ namespace UnityEngine
 
 		static float Angle(float radians)
 		{
-			float degrees = Mathf.Repeat(radians * Mathf.Rad2Deg, 360f);
+			float degrees = (radians * Mathf.Rad2Deg) % 360f;
+			if (degrees < 0f)
+				degrees += 360f;
 			return degrees > 359.9995f ? 0f : degrees;
 		}
 
@@ -128,8 +126,6 @@ namespace UnityEngine
 			Quaternion r = q * new Quaternion(v.x, v.y, v.z, 0f) * Inverse(q);
 			return new Vector3(r.x, r.y, r.z);
 		}
-
-		public override string ToString() { return eulerAngles.ToString(); }
 	}
 
 	public static class Mathf
@@ -143,21 +139,22 @@ namespace UnityEngine
 		public static int Clamp(int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length); }
 
+		// Turns from a towards b by the shorter way round the circle.
 		public static float LerpAngle(float a, float b, float t)
 		{
-			float delta = Repeat(b - a, 360f);
-			if (delta > 180f)
-				delta -= 360f;
-			return a + delta * Clamp01(t);
+			float turn = (b - a) % 360f;
+			if (turn > 180f)
+				turn -= 360f;
+			else if (turn <= -180f)
+				turn += 360f;
+			return a + turn * Clamp01(t);
 		}
 
+		// Steps current by at most maxDelta towards target, without passing it.
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
-			if (Math.Abs(target - current) <= maxDelta)
-				return target;
-			return current + Math.Sign(target - current) * maxDelta;
+			return current < target ? Math.Min(current + maxDelta, target) : Math.Max(current - maxDelta, target);
 		}
 	}
 

@@ -52,8 +52,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public override string ToString() { return name; }
 	}
 
 	public sealed class GameObject : Object
@@ -61,10 +59,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		internal readonly List<Component> components = new List<Component>();
 		internal bool isPrefab;
-
-		public GameObject() : this("New Game Object")
-		{
-		}
 
 		public GameObject(string name)
 		{
@@ -166,7 +160,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -232,11 +225,7 @@ namespace UnityEngine
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }

@@ -83,7 +83,7 @@ namespace UnityEngine
 		internal static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			if (original == null)
-				throw new ArgumentException("The Object you want to instantiate is null.");
+				throw new ArgumentException("Instantiate was given no object to copy.");
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			List<Component> sources = new List<Component>();
