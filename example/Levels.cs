@@ -227,12 +227,12 @@ public static class Levels
 		return Host.Prefab(structure);
 	}
 
-	static BossComponentInfo Part(GameObject boss, string name, Vector3 position, int hitPoints, float gunHeading)
+	static BossComponentInfo Part(GameObject boss, string name, Vector3 position, int hitPoints, float gunHeading, float height = 12f)
 	{
 		GameObject part = Make(name, boss, position, "EnemyBoss");
 		Material hull = Mat(name);
 		Mesh(part, hull);
-		Box<Collider>(part, new Vector3(16f, 12f, 16f));
+		Box<Collider>(part, new Vector3(16f, height, 16f));
 		BossComponent component = part.AddComponent<BossComponent>();
 		component.hitPoints = hitPoints;
 		component.normalMaterials = new Material[] { hull };
@@ -267,11 +267,12 @@ public static class Levels
 	static SpawnInfo Battleship()
 	{
 		GameObject boss = Make("Battleship", null, default(Vector3), "EnemyBoss");
-		BossController controller = Boss<BossController>(boss, 40, EnemyMoveSpeed.Slow, new Vector3(70f, 20f, 40f));
+		// The hull's box stays between the wings, and the wings' boxes still reach the ships' plane when banked 30 degrees.
+		BossController controller = Boss<BossController>(boss, 40, EnemyMoveSpeed.Slow, new Vector3(30f, 20f, 40f));
 		controller.gunList = Guns(boss, 180f, new Vector3(-10f, 0f, -20f), new Vector3(10f, 0f, -20f));
 		controller.bossComponents = new List<BossComponentInfo> {
-			Part(boss, "Left Wing", new Vector3(-30f, 0f, 0f), 12, 180f),
-			Part(boss, "Right Wing", new Vector3(30f, 0f, 0f), 12, 180f) };
+			Part(boss, "Left Wing", new Vector3(-30f, 0f, 0f), 12, 180f, 36f),
+			Part(boss, "Right Wing", new Vector3(30f, 0f, 0f), 12, 180f, 36f) };
 		SpawnInfo info = Spawn(Host.Prefab(boss), 1, -1, FlightPathDescriptor.Any);
 		info.spawnPosition = new Vector3(0f, 0f, 450f);
 		return info;

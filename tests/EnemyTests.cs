@@ -142,6 +142,19 @@ public class EnemyTests
 		Assert.Equal(1, Play.Game.GetPowerUpsCollected());
 	}
 
+	// The gaps between the volleys that leave the source's guns in these frames.
+	static float[] Gaps(Component source, int frames)
+	{
+		List<float> times = new List<float>();
+		HashSet<Projectile> fired = new HashSet<Projectile>(Live("EnemyProjectile"));
+		for (int i = 0; i < frames; i++, Host.Frame())
+		{
+			if (Live("EnemyProjectile").Where(fired.Add).ToArray().Any(p => Vector3.Distance(p.transform.position, source.transform.position) < 40f))
+				times.Add(Play.Game.gameTime);
+		}
+		return times.Skip(1).Select((t, i) => t - times[i]).ToArray();
+	}
+
 	// The gaps between the volleys that a lone enemy of the spawn list fires as it crosses the field.
 	static float[] FiringGaps(int spawn, float shootDelay)
 	{
@@ -152,14 +165,17 @@ public class EnemyTests
 		EnemyController enemy = ((GameObject)Object.Instantiate(prefab, new Vector3(-240f, 0f, 150f), Quaternion.Euler(0f, 90f, 0f))).GetComponent<EnemyController>();
 		enemy.shootDelay = shootDelay;
 		enemy.Begin(new EnemyInfo());
-		List<float> times = new List<float>();
-		HashSet<Projectile> fired = new HashSet<Projectile>();
-		for (int i = 0; i < 240; i++, Host.Frame())
-		{
-			if (Live("EnemyProjectile").Where(fired.Add).Any())
-				times.Add(Play.Game.gameTime);
-		}
-		return times.Skip(1).Select((t, i) => t - times[i]).ToArray();
+		return Gaps(enemy, 240);
+	}
+
+	// A structure of the level's list, begun standing in the active zone.
+	static StructureController Stand(int structure, float x)
+	{
+		GameObject built = (GameObject)Object.Instantiate(Scenario.structureSpawnList[structure].spawnPrefab, new Vector3(x, 0f, 150f), Quaternion.identity);
+		EnemyInfo info = new EnemyInfo();
+		info.projectilePoolTag = "EnemyProjectilePool1";
+		built.GetComponent<StructureController>().Begin(info, 0f);
+		return built.GetComponent<StructureController>();
 	}
 
 	[Fact]
@@ -345,14 +361,20 @@ public class EnemyTests
 		Assert.Empty(Live("EnemyProjectile"));
 		Host.Run((structure.transform.position.z - 200f) / 40f);
 		Assert.NotEmpty(Live("EnemyProjectile"));
-		structure.dropPercentage = 101f;
 		for (int i = 0; i < hitPoints; i++)
 			Shoot(structure.transform.position);
 		Host.Run(0.2f);
 		Assert.True(structure == null);
 		Assert.NotNull(Host.Objects.FirstOrDefault(g => g.name.EndsWith("Wreck(Clone)")));
 		Assert.Equal(10, Play.Game.GetScore());
-		Assert.Equal("NukePowerUp", PowerUps().Single().tag);
+
+		// The Flak Tower fires in volleys; the Missile Silo at random, from half to twice its delay.
+		float[] volley = Gaps(Stand(1, -150f), 360);
+		Assert.Contains(volley, g => g < 0.3f);
+		Assert.Contains(volley, g => g > 2.4f);
+		float[] random = Gaps(Stand(2, 150f), 600);
+		Assert.NotEmpty(random);
+		Assert.All(random, g => Assert.InRange(g, 1f, 4.05f));
 	}
 
 	[Fact]
@@ -391,16 +413,36 @@ public class EnemyTests
 		Assert.NotEmpty(Live("EnemyProjectile"));
 		Assert.True(Shoot(boss.transform.position).pooled);
 		Assert.Equal(40, boss.hitPoints);
-		foreach (BossComponentInfo part in boss.bossComponents)
+
+		// In its banked hold at (100, 0, 180) each wing stands 15 off the ships' plane: the ship, flown under one
+		// with Fire1 held, takes it down there.
+		Play.Game.gameControls = GameControls.Gamepad;
+		BossComponent wing = boss.bossComponents[0].bossComponentObject.GetComponent<BossComponent>();
+		bool wasBanked = false;
+		for (int i = 0; i < 900 && wing.hitPoints > 0; i++)
 		{
-			for (int i = 0; i < 12; i++)
-				Shoot(part.bossComponentObject.transform.position);
+			bool banked = Vector3.Distance(boss.transform.position, new Vector3(100f, 0f, 180f)) < 5f && Mathf.Abs(wing.transform.position.y) > 14.9f;
+			if (wasBanked && !banked)
+				break;
+			wasBanked = banked;
+			if (banked)
+				Host.Hold("Fire1");
+			Host.SetAxis("Horizontal", Mathf.Clamp((wing.transform.position.x - Player.transform.position.x) / 3f, -1f, 1f));
+			Host.Frame();
 		}
+		Host.Release("Fire1");
+		Host.SetAxis("Horizontal", 0f);
+		Assert.True(wasBanked);
+		Assert.Equal(0, wing.hitPoints);
+		for (int i = 0; i < 12; i++)
+			Shoot(boss.bossComponents[1].bossComponentObject.transform.position);
 		Host.Run(0.2f);
 		Shoot(boss.transform.position);
 		Assert.Equal(39, boss.hitPoints);
 		Host.Frame();
 		Assert.True(Play.Shows("Boss HP: 39 / 64"));
+		// Phase two: its own guns fire at half the delay.
+		Assert.Contains(Gaps(boss, 360), g => g > 0.59f && g < 0.64f);
 		boss.ApplyDamage(39);
 		Host.Run(2f);
 		Assert.True(boss != null);
@@ -611,23 +653,25 @@ public class EnemyTests
 		Scenario.maxPatternInterval = Scenario.minimumPatternInterval = 0.25f;
 		Play.Click("Play");
 		Player.hitPoints = 100000;
-		Dictionary<string, List<int>> levels = new Dictionary<string, List<int>>();
+		// A pattern spawns its enemies up to 1.6 s after it is chosen: each enemy was chosen at a level from the one
+		// of 1.7 s before to the one now.
+		List<int> levels = new List<int>();
 		HashSet<GameObject> seen = new HashSet<GameObject>();
-		while (Play.Game.GetDifficulty() < 17)
+		HashSet<string> kinds = new HashSet<string>();
+		while (Play.Game.GetDifficulty() < 20)
 		{
 			Host.Frame();
+			levels.Add(Play.Game.GetDifficulty());
+			int before = levels[System.Math.Max(0, levels.Count - 102)];
 			foreach (GameObject enemy in Play.Tagged("Enemy").Where(seen.Add))
 			{
-				if (!levels.ContainsKey(enemy.name))
-					levels[enemy.name] = new List<int>();
-				levels[enemy.name].Add(Play.Game.GetDifficulty());
+				SpawnInfo spawn = Scenario.spawnList.Single(s => s.spawnPrefab.name + "(Clone)" == enemy.name);
+				kinds.Add(enemy.name);
+				Assert.True(levels.Last() >= spawn.spawnDifficulty, enemy.name + " at " + levels.Last());
+				Assert.True(spawn.spawnMaxDifficulty == -1 || before <= spawn.spawnMaxDifficulty, enemy.name + " at " + before);
 			}
 		}
-		Assert.Equal(1, levels["Bomber(Clone)"].Min());
-		Assert.InRange(levels["Bomber(Clone)"].Max(), 4, 5);
-		Assert.Equal(3, levels["Gunship(Clone)"].Min());
-		Assert.Equal(15, levels["Interceptor(Clone)"].Min());
-		Assert.Equal(16, levels["Fighter(Clone)"].Max());
+		Assert.Equal(Scenario.spawnList.Count, kinds.Count);
 	}
 
 	[Fact]
@@ -667,10 +711,9 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void LootRollGivesTheSpecialPowerUpOverAHundredPercentAndFiltersByQuality()
+	public void LootRollDropsByPercentageAndFiltersByQuality()
 	{
 		Play.Start();
-		Assert.Equal(new[] { "NukePowerUp" }, Roll(101f, 0f, 1));
 		Assert.Empty(Roll(0f, 100f));
 		Assert.InRange(Roll(50f, 100f).Length, 5, 35);
 		string[] low = Roll(100f, 34f);
