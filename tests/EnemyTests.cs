@@ -172,10 +172,11 @@ public class EnemyTests
 	static StructureController Stand(int structure, float x)
 	{
 		GameObject built = (GameObject)Object.Instantiate(Scenario.structureSpawnList[structure].spawnPrefab, new Vector3(x, 0f, 150f), Quaternion.identity);
+		StructureController controller = built.GetComponent<StructureController>();
 		EnemyInfo info = new EnemyInfo();
 		info.projectilePoolTag = "EnemyProjectilePool1";
-		built.GetComponent<StructureController>().Begin(info, 0f);
-		return built.GetComponent<StructureController>();
+		controller.Begin(info, 0f);
+		return controller;
 	}
 
 	[Fact]
