@@ -130,7 +130,7 @@ public class Projectile : MonoBehaviour {
 	{
 
 		// Search for target, if possess, lerp toward target direction
-		if((!hasTarget)&&(gameController.gameTime > searchTime))
+		if((!hasTarget || rocketTarget == null)&&(gameController.gameTime > searchTime))
 		{
 
 			rocketTarget = FindClosestEnemy(transform.position, 250.0f);

@@ -167,6 +167,7 @@ public class GameController : MonoBehaviour {
         statRoundTime = 0;
         roundTimeBonus = 0;
         bossSection = false;
+        respawning = false;
         //reset achievement flags
         achieveUseNuke = false;
         achieveFullyUpgrade = false;

@@ -45,11 +45,13 @@ public class MusicController : MonoBehaviour {
 			if(newMusicVolume < (0.05f))
 				DisableMusic();
 			else {
+				bool wasEnabled = musicEnabled;
 				musicEnabled = true;
 				menuMusic.GetComponent<AudioSource>().volume = targetMusicVolume;
 				gameMusic.GetComponent<AudioSource>().volume = targetMusicVolume;
                 bossMusic.GetComponent<AudioSource>().volume = targetMusicVolume;
-				SetMusicState(musicState);
+				if(!wasEnabled) //a playing track keeps its place; only restart music that was off
+					SetMusicState(musicState);
 			}
 		} else {
 			DisableMusic();

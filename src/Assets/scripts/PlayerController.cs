@@ -442,7 +442,7 @@ public class PlayerController : MonoBehaviour {
         }
 
         shieldDownTime = gameController.gameTime + shieldDuration;
-        shieldWarningTime = gameController.gameTime + shieldWarningDuration;
+        shieldWarningTime = gameController.gameTime + Mathf.Min(shieldWarningDuration, shieldDuration);
         shieldWarning = false;
         shieldUp = true;
         shieldRefreshing = false;

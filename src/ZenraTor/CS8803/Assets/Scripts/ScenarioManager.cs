@@ -192,17 +192,23 @@ public class ScenarioManager : MonoBehaviour {
 
             if (suitableSpawnList[randomSpawn].isSwarm == true)
             {
-                // Unless we are still just spawning this enemy, in which case it is too soon to spawn
+                // Unless we are still just spawning this enemy, in which case it is too soon to spawn:
+                // this pattern stays empty, and the next swarm comes with a new id
 
                 if (wasSwarm == true)
-                    return;
-
-                randomPattern = Random.Range(0, swarmPatterns.Count);
-                newPattern.spawnPatternPoints = new List<SpawnPatternPoint>(swarmPatterns[randomPattern].spawnPatternPoints);
-                newPattern.spawnPatternAllowDeviation = swarmPatterns[randomPattern].spawnPatternAllowDeviation;
-                newPattern.isSwarm = true;
-                newPattern.swarmID = swarmID;
-                wasSwarm = true;
+                {
+                    wasSwarm = false;
+                    swarmID++;
+                }
+                else
+                {
+                    randomPattern = Random.Range(0, swarmPatterns.Count);
+                    newPattern.spawnPatternPoints = new List<SpawnPatternPoint>(swarmPatterns[randomPattern].spawnPatternPoints);
+                    newPattern.spawnPatternAllowDeviation = swarmPatterns[randomPattern].spawnPatternAllowDeviation;
+                    newPattern.isSwarm = true;
+                    newPattern.swarmID = swarmID;
+                    wasSwarm = true;
+                }
             }
             else
             {
