@@ -208,11 +208,11 @@ public class StructureController : MonoBehaviour {
 			foreach(GameObject gun in gunList)
 			{
 				
-				Vector3 temp = new Vector3(0.0f, gun.transform.eulerAngles.y, 0.0f);
+				Vector3 bulletRotation = new Vector3(0.0f, gun.transform.eulerAngles.y, 0.0f);
 				
 				enemyProjectilePool.GetComponent<EnemyProjectilePool>().GetProjectile(projectileType).GetComponent<Projectile>().Fire(
 					gun.transform.position, 
-					Quaternion.Euler(temp), 
+					Quaternion.Euler(bulletRotation), 
 					projectileSpeed, 
 					projectileDamage, 
 					projectileLifetime,

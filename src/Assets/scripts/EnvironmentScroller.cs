@@ -111,9 +111,9 @@ public class EnvironmentScroller : MonoBehaviour
 									int spawnNumber = Random.Range(0, replacementSegment.GetComponent<ScrollingSegment>().fixedSpawnPoints.Count);
 									
 									// Select a random rotation.
-									float zRot = 90.0f + Random.Range(0, 5)*45.0f;
+									float yRot = 90.0f + Random.Range(0, 5)*45.0f;
 									
-									GameObject structure = Instantiate(structuresToSpawn[0].structurePrefab, replacementSegment.GetComponent<ScrollingSegment>().fixedSpawnPoints[spawnNumber].transform.position, Quaternion.Euler(new Vector3(0,zRot,0))) as GameObject;
+									GameObject structure = Instantiate(structuresToSpawn[0].structurePrefab, replacementSegment.GetComponent<ScrollingSegment>().fixedSpawnPoints[spawnNumber].transform.position, Quaternion.Euler(new Vector3(0,yRot,0))) as GameObject;
 									structure.GetComponent<StructureController>().Begin(structuresToSpawn[0].structureInfo, scrollSpeed);
 									
 									structuresToSpawn.RemoveAt(0);

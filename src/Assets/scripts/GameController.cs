@@ -270,7 +270,7 @@ public class GameController : MonoBehaviour {
             socialController.ReportKilledOneRareAchievement();
         }
         if (roundRareCount >= 5) {
-            socialController.ReportKilledFiveRaresAcheivement();
+            socialController.ReportKilledFiveRaresAchievement();
         }
         if (statRoundTime >= 900) {
             socialController.ReportLongSurvivalTimeAchievement();

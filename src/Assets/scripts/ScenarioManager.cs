@@ -266,9 +266,9 @@ public class ScenarioManager : MonoBehaviour {
             bossInfo.enemyScore = 500;
             bossInfo.enemyProjectileDamage = 1;
 
-            GameObject bossController = (GameObject)Instantiate(suitableBossList[randomBoss].spawnPrefab, suitableBossList[randomBoss].spawnPosition, Quaternion.Euler(suitableBossList[randomBoss].spawnRotation));
+            GameObject newBoss = (GameObject)Instantiate(suitableBossList[randomBoss].spawnPrefab, suitableBossList[randomBoss].spawnPosition, Quaternion.Euler(suitableBossList[randomBoss].spawnRotation));
 
-            bossController.SendMessage("Begin", bossInfo);
+            newBoss.SendMessage("Begin", bossInfo);
         }
 
         // Go through all spawn patterns
@@ -362,22 +362,22 @@ public class ScenarioManager : MonoBehaviour {
 
         // For all non-boss enemies
 
-        foreach (SpawnInfo enemyInfo in spawnList)
+        foreach (SpawnInfo spawnInfo in spawnList)
         {
-            if (enemyInfo.spawnDifficulty <= scenarioDifficulty)
+            if (spawnInfo.spawnDifficulty <= scenarioDifficulty)
             {
-                if (enemyInfo.spawnMaxDifficulty == -1 || enemyInfo.spawnMaxDifficulty >= scenarioDifficulty)
-                    suitableSpawnList.Add(enemyInfo);
+                if (spawnInfo.spawnMaxDifficulty == -1 || spawnInfo.spawnMaxDifficulty >= scenarioDifficulty)
+                    suitableSpawnList.Add(spawnInfo);
             }
         }
 
         // Get a boss spawn suitable for this current level
 
-        foreach (SpawnInfo enemyInfo in bossList)
+        foreach (SpawnInfo bossSpawnInfo in bossList)
         {
-            if (enemyInfo.spawnDifficulty <= scenarioDifficulty)
+            if (bossSpawnInfo.spawnDifficulty <= scenarioDifficulty)
             {
-                suitableBossList.Add(enemyInfo);
+                suitableBossList.Add(bossSpawnInfo);
             }
         }
 
@@ -487,8 +487,8 @@ public class ScenarioManager : MonoBehaviour {
 
         Vector3 bossMessagePosition = new Vector3(Camera.main.transform.position.x, 5.0f, 140.0f);
 
-        GameObject newPowerUp = (GameObject)Instantiate(bossWarningPrefab, bossMessagePosition, Quaternion.Euler(90, 0, 0));
-        PointsController pointsController = newPowerUp.GetComponent<PointsController>();
+        GameObject bossWarning = (GameObject)Instantiate(bossWarningPrefab, bossMessagePosition, Quaternion.Euler(90, 0, 0));
+        PointsController pointsController = bossWarning.GetComponent<PointsController>();
         pointsController.Begin("Boss Incoming!", true);
     }
 

@@ -138,7 +138,7 @@ public class SocialController : MonoBehaviour
 		Social.ReportProgress(killedOneRareAchievement, 100.0, ProcessReport);
 	}
 	
-	public void ReportKilledFiveRaresAcheivement()
+	public void ReportKilledFiveRaresAchievement()
 	{
 		print("Reported Killed Five Rares Achieved");
 		Social.ReportProgress(killedFiveRaresAchievement, 100.0, ProcessReport);

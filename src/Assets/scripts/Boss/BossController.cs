@@ -106,11 +106,11 @@ public class BossController : EnemyController
 			}else{
 				transform.position += Vector3.Normalize(currentBossManeuver.targetPosition - transform.position)*moveSpeed*currentBossManeuver.movementSpeedFraction*Time.deltaTime;			
 			}
-			float deltaRatingRotation = (gameController.gameTime - maneuverStartTime )/(currentBossManeuver.rotationExecutionTime);
-			float zWireframeRotation = Mathf.LerpAngle(startOrientation.x, currentBossManeuver.targetOrientation.x, deltaRatingRotation);
-			float yWireframeRotation = Mathf.LerpAngle(startOrientation.y, currentBossManeuver.targetOrientation.y, deltaRatingRotation);
-			float xWireframeRotation = Mathf.LerpAngle(startOrientation.z, currentBossManeuver.targetOrientation.z, deltaRatingRotation);
-			transform.rotation = Quaternion.Euler(new Vector3(zWireframeRotation, yWireframeRotation, xWireframeRotation));
+			float delta = (gameController.gameTime - maneuverStartTime )/(currentBossManeuver.rotationExecutionTime);
+			float xRot = Mathf.LerpAngle(startOrientation.x, currentBossManeuver.targetOrientation.x, delta);
+			float yRot = Mathf.LerpAngle(startOrientation.y, currentBossManeuver.targetOrientation.y, delta);
+			float zRot = Mathf.LerpAngle(startOrientation.z, currentBossManeuver.targetOrientation.z, delta);
+			transform.rotation = Quaternion.Euler(new Vector3(xRot, yRot, zRot));
 		}else{
 			maneuverUnderway = true;
 			if(bossIntroManeuverList.Count > 0){
