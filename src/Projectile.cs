@@ -192,11 +192,9 @@ public class Projectile : MonoBehaviour {
 
 			if(difficulty >= 20)
 			{
-				float temp = (((float)difficulty - 20.0f)/20.0f) * 0.8f + 0.2f;
-				if(temp > 1.0f)
-					temp = 1.0f;
-
-				enemyHomingModifier = temp;
+				enemyHomingModifier = ((difficulty - 20.0f)/20.0f) * 0.8f + 0.2f;
+				if(enemyHomingModifier > 1.0f)
+					enemyHomingModifier = 1.0f;
 			}
 			else
 				enemyHomingModifier = 0.2f;
@@ -293,10 +291,8 @@ public class Projectile : MonoBehaviour {
 	{
 
 		List<GameObject> attackers = new List<GameObject>();
-		GameObject[] enemyArray;
 
-		enemyArray = GameObject.FindGameObjectsWithTag("Enemy");
-		foreach(GameObject enemy in enemyArray)
+		foreach(GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
 			attackers.Add(enemy);
 
 		return attackers;

@@ -62,8 +62,7 @@ public class SFXController : MonoBehaviour {
 	public void PlayExplosion()
 	{
 		
-		int temp = Random.Range(0,2);
-		if(temp == 0)
+		if(Random.Range(0,2) == 0)
 			PlaySoundWithPitchRange(explosionSound1, 1.0f, 1.5f);
 		else
 			PlaySoundWithPitchRange(explosionSound2, 1.0f, 1.5f);

@@ -102,13 +102,11 @@ public class StructureController : MonoBehaviour {
 					scenarioManager.LootRoll(transform.position, dropPercentage, 80.0f);
 					gameController.AddScore(enemyScore, false);
 
-					EnemyInfo temp = new EnemyInfo();
-					
 					GameObject explosion =  (GameObject)Instantiate(destroyEffect, transform.position, transform.rotation);
 					explosion.GetComponent<MovingExplosion>().Begin(moveSpeed, true);
 					
 					GameObject newPiece = (GameObject)Instantiate(destroyedPrefab, transform.position, transform.rotation);
-					newPiece.GetComponent<StructureController>().Begin(temp, moveSpeed);
+					newPiece.GetComponent<StructureController>().Begin(new EnemyInfo(), moveSpeed);
 					
 					GameObject newPoints = (GameObject) Instantiate(pointsPrefab, transform.position + Vector3.up * 5.0f, Quaternion.Euler(90.0f, 0.0f, 0.0f));
 					newPoints.GetComponent<PointsController>().Begin("" + enemyScore, false);

@@ -16,7 +16,7 @@ public class FadeInOutDestroy : MonoBehaviour {
 			return;
 		
 		if(gameController.gameTime > nextAlphaChangeTime) {
-			fader = (Color32) GetComponent<MeshRenderer>().renderer.material.color;
+			fader = GetComponent<MeshRenderer>().renderer.material.color;
 			int currentColour = fader.a;
 			if(fadeDown) {
 				currentColour -= 10;

@@ -18,7 +18,7 @@ public class GameGUI : MonoBehaviour {
 		gameController = GetComponent<GameController>();
 		socialController = GetComponent<SocialController>();
 		sfxController = (SFXController)FindObjectOfType(typeof(SFXController));
-		screenRatio = (float)Screen.height / 1080f;
+		screenRatio = Screen.height / 1080f;
 	}
 
 	void Update () {

@@ -26,9 +26,7 @@ public class MovingExplosion : MonoBehaviour {
 		switch(gameController.gameState) {
 		case GameController.GameState.Paused:
 			if(!paused) {
-				ParticleSystem[] particles;
-                particles = GetComponentsInChildren<ParticleSystem>();
-                foreach (ParticleSystem particleSystem in particles) {
+                foreach (ParticleSystem particleSystem in GetComponentsInChildren<ParticleSystem>()) {
                     particleSystem.Pause();
                 }
 				paused = true;
@@ -37,9 +35,7 @@ public class MovingExplosion : MonoBehaviour {
 			break;
 		default:
 			if(paused) {
-				ParticleSystem[] particles;
-				particles = GetComponentsInChildren<ParticleSystem>();
-				foreach (ParticleSystem particleSystem in particles) {
+				foreach (ParticleSystem particleSystem in GetComponentsInChildren<ParticleSystem>()) {
 					particleSystem.Play();
 				}
 				paused = false;

@@ -76,7 +76,7 @@ public class PlayerController : MonoBehaviour {
         gameController = (GameController)FindObjectOfType(typeof(GameController));
         sfxController = (SFXController)FindObjectOfType(typeof(SFXController));
 
-        screenRatio = (float)Screen.height / 1080f;
+        screenRatio = Screen.height / 1080f;
         leftRegionRect = new Rect(0, 0, regionWidth * screenRatio, Screen.height);
         rightRegionRect = new Rect(Screen.width - regionWidth * screenRatio, 0, regionWidth * screenRatio, Screen.height);
         topRegionRect = new Rect(0,0,Screen.width, regionHeight * screenRatio);
@@ -142,7 +142,7 @@ public class PlayerController : MonoBehaviour {
 
         oscillationPoint = Mathf.Clamp(oscillationPoint, 0f, 255f);
 
-        Color32 newColor = (Color32)GetComponent<MeshRenderer>().renderer.materials[0].color;
+        Color32 newColor = GetComponent<MeshRenderer>().renderer.materials[0].color;
         newColor.a = (byte)Mathf.RoundToInt(oscillationPoint);
         GetComponent<MeshRenderer>().materials[0].color = newColor;
     }

@@ -17,7 +17,7 @@ public class PointsController : MonoBehaviour {
         if(!initialized || gameController.gameState == GameController.GameState.Paused) return;
         //Fade Over Time
         if(gameController.gameTime > spawnTime + fadeTime) {
-            Color32 newColor = (Color32)GetComponent<TextMesh>().color;
+            Color32 newColor = GetComponent<TextMesh>().color;
             float transparencyChange = 355f * Time.deltaTime * fadeSpeedModifier;
             int transparencyChangeRounded = Mathf.RoundToInt(transparencyChange);
             if(transparencyChangeRounded < 1) transparencyChangeRounded = 1;
